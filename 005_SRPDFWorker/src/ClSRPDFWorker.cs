@@ -5,6 +5,7 @@ using System.Drawing.Text;
 using System.IO;
 using System.Text;
 using System.Threading;
+using System.util;
 using iTextSharp.text.pdf;
 using iTextSharp.text;
 using System.Globalization;
@@ -171,9 +172,6 @@ namespace SRPDFWorker
             {
                 return nRet;
             }
-            // The mode is read before CheckInput, so args[0] has to be numeric at this point.
-            nMode = Convert.ToInt32(args[0]);
-
             // 入力チェック
             nRet = CheckInput(args);
             // Validation codes (10 to 100) are returned as they stand. Every processing failure
@@ -182,6 +180,8 @@ namespace SRPDFWorker
             {
                 return nRet;
             }
+            // The mode is read after CheckInput, which has already checked that args[0] is numeric.
+            nMode = Convert.ToInt32(args[0]);
 
             if (nMode == MODE_ENCRYPT128)
             {
@@ -344,7 +344,7 @@ namespace SRPDFWorker
                     || mode == 6 && args.Length < 4
                     || mode == 7 && args.Length < 2
                     // フォント名を取得する
-                    || mode == 8 && args.Length < 2
+                    || mode == 8 && args.Length < 3
                     // パスワード削除
                     || mode == 10 && args.Length < 3
                     // PDF圧縮
@@ -708,6 +708,8 @@ namespace SRPDFWorker
 
             // テンポラリファイルパス
             String tempPath = string.Empty;
+            // 処理成功フラグ
+            bool bSucceeded = false;
 
             try
             {
@@ -727,6 +729,7 @@ namespace SRPDFWorker
                     // is applied wherever this tool encrypts.
                     oPdfStamper.SetEncryption(true, l_sUserPassword, l_sOwnerPassword, PdfWriter.ALLOW_PRINTING | PdfWriter.ALLOW_COPY);
                 }
+                bSucceeded = true;
             }
             catch
             {
@@ -742,9 +745,9 @@ namespace SRPDFWorker
                 // テンポラリファイルを実ファイルに戻す
                 if (System.IO.File.Exists(tempPath))
                 {
-                    // The source file is overwritten, and the temporary file deleted, only once
-                    // both handles are released.
-                    File.Copy(tempPath, sFileName, true);
+                    // The source file is overwritten only when the work succeeded, and the temporary
+                    // file deleted, once both handles are released.
+                    if (bSucceeded) File.Copy(tempPath, sFileName, true);
                     File.Delete(tempPath);
                 }
             }
@@ -803,15 +806,25 @@ namespace SRPDFWorker
 
                     // ページ回転処理
                     int rotation = reader.GetPageRotation(ipg);
-                    if (rotation == 90 || rotation == 270)
+                    if (rotation == 90)
                     {
-                        // Pages with a /Rotate of 90 or 270 are drawn through the matrix
+                        // Pages with a /Rotate of 90 are drawn through the matrix
                         // (0,-1,1,0,0,H), which maps a source point (x,y) to (y, H-x). H is the
                         // height of the rotated page box. For a 595x842 page rotated 90, the box
                         // is 842 wide and 595 high, so the source origin (0,0) lands at (0,595)
-                        // and the content appears upright in the output. Any other rotation value
-                        // is copied with the identity matrix.
+                        // and the content shows as on the source page.
                         cb.AddTemplate(page, 0, -1f, 1f, 0, 0, reader.GetPageSizeWithRotation(ipg).Height);
+                    }
+                    else if (rotation == 180)
+                    {
+                        // 180: (x,y) becomes (W-x, H-y), W and H being the rotated page box.
+                        cb.AddTemplate(page, -1f, 0, 0, -1f, reader.GetPageSizeWithRotation(ipg).Width, reader.GetPageSizeWithRotation(ipg).Height);
+                    }
+                    else if (rotation == 270)
+                    {
+                        // 270: (x,y) becomes (W-y, x). Any other rotation value is copied with the
+                        // identity matrix.
+                        cb.AddTemplate(page, 0, 1f, -1f, 0, reader.GetPageSizeWithRotation(ipg).Width, 0);
                     }
                     else
                     {
@@ -1002,7 +1015,7 @@ namespace SRPDFWorker
                     return ERR_CMN_FILEPATH1;
                 }
                 // アクセス権限(フォルダに書き込めるか)の確認
-                if (Directory.GetAccessControl(workFolder) == null)
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT && Directory.GetAccessControl(workFolder) == null)
                 {
                     return ERR_CMN_FILEPATH1;
                 }
@@ -1522,7 +1535,7 @@ namespace SRPDFWorker
                 reader = new PdfReader(sFPath, enc.GetBytes(sPass));
 
                 // しおり情報を新規しおり情報にコピー
-                ArrayList bookmarks = SimpleBookmark.GetBookmark(reader);
+                ArrayList bookmarks = ToArrayList(SimpleBookmark.GetBookmark(reader));
 
                 // しおり情報をPDFに追加
                 stamp = new PdfStamper(reader, new FileStream(sTempPath, FileMode.Create));
@@ -1546,7 +1559,7 @@ namespace SRPDFWorker
                 }
 
                 // スタンプにガイドの内容を設定する.
-                stamp.Outlines = l_List;
+                stamp.Outlines = ToBookmarkList(l_List);
 
                 // ファイルストリームを閉じてから上書きする.
                 stamp.Close();
@@ -1687,7 +1700,7 @@ namespace SRPDFWorker
                 }
 
                 // プロパティを取得
-                Hashtable property = reader.Info;
+                Hashtable property = ToHashtable(reader.Info);
 
                 // 入力したプロパティ情報に合わせて、プロパティの変更を行う.
                 property = SetPropertyContent(property, iItemNo, sValue, sName);
@@ -1716,7 +1729,7 @@ namespace SRPDFWorker
                 }
 
                 // スタンプにプロパティの内容を設定する.
-                stamp.MoreInfo = property;
+                stamp.MoreInfo = ToInfoDictionary(property);
                 // プロパティ後にとにかく変更がかからないように出力する可能性のあるフォームをFormFlatteningという命令で平面化する。
                 stamp.FormFlattening = true;
 
@@ -1786,7 +1799,7 @@ namespace SRPDFWorker
                 reader = new PdfReader(sFPath, enc.GetBytes(sPass));
 
                 // しおり情報を新規しおり情報にコピー
-                ArrayList bookmarks = SimpleBookmark.GetBookmark(reader);
+                ArrayList bookmarks = ToArrayList(SimpleBookmark.GetBookmark(reader));
 
                 // しおり情報をPDFに追加
                 stamp = new PdfStamper(reader, new FileStream(sTempPath, FileMode.Create));
@@ -1832,7 +1845,7 @@ namespace SRPDFWorker
                 }
 
                 // スタンプにガイドの内容を設定する.
-                stamp.Outlines = l_List;
+                stamp.Outlines = ToBookmarkList(l_List);
 
                 // エラーが発生している場合は戻り値に設定
                 if (bErrorFlag == false)
@@ -1950,7 +1963,7 @@ namespace SRPDFWorker
                         }
 
                         // プロパティを取得
-                        Hashtable property = reader.Info;
+                        Hashtable property = ToHashtable(reader.Info);
 
                         // 項目が続く限り抽出する.
                         for (int i = 2; i < sLineParts.Length; i++)
@@ -2003,7 +2016,7 @@ namespace SRPDFWorker
                         }
 
                         // スタンプにプロパティの内容を設定する.
-                        stamp.MoreInfo = property;
+                        stamp.MoreInfo = ToInfoDictionary(property);
                         // プロパティ後にとにかく変更がかからないように出力する可能性のあるフォームをFormFlatteningという命令で平面化する。
                         stamp.FormFlattening = true;
 
@@ -2418,13 +2431,20 @@ namespace SRPDFWorker
 
                             // ページ回転処理
                             int rotation = reader1.GetPageRotation(ipg);
-                            if (rotation == 90 || rotation == 270)
+                            // Same rotation handling as in SplitPdf: 90, 180 and 270 degree pages
+                            // come out as on the source page. Other rotation values use the
+                            // identity matrix.
+                            if (rotation == 90)
                             {
-                                // Same rotation handling as in SplitPdf: (x,y) becomes (y, H-x),
-                                // where H is the height of the rotated page, so 90 and 270 degree
-                                // pages come out upright. Other rotation values use the identity
-                                // matrix.
                                 cb.AddTemplate(page, 0, -1f, 1f, 0, 0, reader1.GetPageSizeWithRotation(ipg).Height);
+                            }
+                            else if (rotation == 180)
+                            {
+                                cb.AddTemplate(page, -1f, 0, 0, -1f, reader1.GetPageSizeWithRotation(ipg).Width, reader1.GetPageSizeWithRotation(ipg).Height);
+                            }
+                            else if (rotation == 270)
+                            {
+                                cb.AddTemplate(page, 0, 1f, -1f, 0, reader1.GetPageSizeWithRotation(ipg).Width, 0);
                             }
                             else
                             {
@@ -2467,6 +2487,84 @@ namespace SRPDFWorker
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// しおり情報(iTextSharp)をArrayList(Hashtable)へ複写する
+        /// </summary>
+        /// <param name="bookmarks"></param>
+        /// <returns></returns>
+        private static ArrayList ToArrayList(IList<INullValueDictionary<string, object>> bookmarks)
+        {
+            if (bookmarks == null)
+            {
+                return null;
+            }
+            ArrayList list = new ArrayList();
+            foreach (INullValueDictionary<string, object> bookmark in bookmarks)
+            {
+                Hashtable wht = new Hashtable();
+                foreach (KeyValuePair<string, object> kv in bookmark)
+                {
+                    wht.Add(kv.Key, kv.Key == "Kids" ? ToArrayList(kv.Value as IList<INullValueDictionary<string, object>>) : kv.Value);
+                }
+                list.Add(wht);
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// ArrayList(Hashtable)のしおり情報をiTextSharpの形式へ複写する
+        /// </summary>
+        /// <param name="list"></param>
+        /// <returns></returns>
+        private static IList<INullValueDictionary<string, object>> ToBookmarkList(ArrayList list)
+        {
+            if (list == null)
+            {
+                return null;
+            }
+            List<INullValueDictionary<string, object>> bookmarks = new List<INullValueDictionary<string, object>>();
+            foreach (Hashtable wht in list)
+            {
+                NullValueDictionary<string, object> bookmark = new NullValueDictionary<string, object>();
+                foreach (DictionaryEntry de in wht)
+                {
+                    bookmark[(string)de.Key] = (string)de.Key == "Kids" ? ToBookmarkList(de.Value as ArrayList) : de.Value;
+                }
+                bookmarks.Add(bookmark);
+            }
+            return bookmarks;
+        }
+
+        /// <summary>
+        /// プロパティ情報(iTextSharp)をHashtableへ複写する
+        /// </summary>
+        /// <param name="info"></param>
+        /// <returns></returns>
+        private static Hashtable ToHashtable(INullValueDictionary<string, string> info)
+        {
+            Hashtable property = new Hashtable();
+            foreach (KeyValuePair<string, string> kv in info)
+            {
+                property.Add(kv.Key, kv.Value);
+            }
+            return property;
+        }
+
+        /// <summary>
+        /// Hashtableのプロパティ情報をiTextSharpの形式へ複写する
+        /// </summary>
+        /// <param name="property"></param>
+        /// <returns></returns>
+        private static INullValueDictionary<string, string> ToInfoDictionary(Hashtable property)
+        {
+            NullValueDictionary<string, string> info = new NullValueDictionary<string, string>();
+            foreach (DictionaryEntry de in property)
+            {
+                info[(string)de.Key] = (string)de.Value;
+            }
+            return info;
         }
 
         // しおり情報リスト
