@@ -548,10 +548,22 @@ namespace Evnevo.INVWebApi.Client
                         {
                             var client = GetWebFacade();
                             var errdownLoadFile = string.Empty;
+                            List<FilePDF> pdfLstBatch = null;
 
-                            var resCodePro = client.DownloadFile(sToken, ref downloadFileInfoParamList, ref pdfLst, out errdownLoadFile);
+                            // Each task asks for its own batch and adds the files it gets to the
+                            // shared list under the lock.
+                            var resCodePro = client.DownloadFile(sToken, ref downloadFileInfoBatch, ref pdfLstBatch, out errdownLoadFile);
                             lock (lockObj)
                             {
+                                if (pdfLstBatch != null)
+                                {
+                                    if (pdfLst == null)
+                                    {
+                                        pdfLst = new List<FilePDF>();
+                                    }
+                                    pdfLst.AddRange(pdfLstBatch);
+                                }
+
                                 if (resCodePro != SendMailErrCode.sSucceeded)
                                 {
                                     //エラーメッセージ

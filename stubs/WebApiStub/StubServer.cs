@@ -21,6 +21,8 @@ namespace WebApiStub
 
         public InvoiceService Invoice { get; }
 
+        public InvMailService InvMail { get; }
+
         public string BaseUrl { get; }
 
         public StubServer(int port, string dataDir = null)
@@ -28,6 +30,7 @@ namespace WebApiStub
             dataDir = dataDir ?? Path.Combine(Path.GetDirectoryName(typeof(StubServer).Assembly.Location), "WebApiStubData");
             BaseUrl = "http://127.0.0.1:" + port + "/";
             Invoice = new InvoiceService(Path.Combine(dataDir, "invoice.json"));
+            InvMail = new InvMailService(Path.Combine(dataDir, "invmail.json"));
             _listener.Prefixes.Add(BaseUrl);
         }
 
@@ -73,6 +76,11 @@ namespace WebApiStub
                 else if (path.StartsWith("/invoice/1/"))
                 {
                     status = Invoice.Handle(path.Substring("/invoice/1/".Length), ctx.Request.QueryString, out reply);
+                }
+                else if (path.StartsWith("/inv/api/"))
+                {
+                    status = 200;
+                    reply = InvMail.Handle(path.Substring("/inv/api/".Length), body);
                 }
                 else
                 {

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
-using Evnevo.INVWebApi.Client.Com;
 using Evnevo.INVWebApi.Client.ComDef;
 using Evnevo.INVWebApi.Client.ComStruct;
 using Evnevo.INVWebApi.Client.Extensions;
 using Evnevo.INVWebApi.Client.Web;
 using Evnevo.INVWebApi.Client.Web.Client;
-using Evnevo.INVWebApi.Client.Web.Exception;
 using Evnevo.INVWebApi.Client.Web.Param;
 using Evnevo.INVWebApi.Client.Web.Result;
 
@@ -48,7 +46,7 @@ namespace Evnevo.INVWebApi.Client.Web
                     authToken = authClient.ReturnResult.Token;
                     authTokenGUID = authClient.ReturnResult.TokenGUID;
                 }
-                else if (errorCode == SendMailErrCode.eSucceeded)
+                else if (errorCode == SendMailErrCode.sSucceeded)
                 {
                     errorCode = SendMailErrCode.eFailed;
                 }
@@ -90,7 +88,7 @@ namespace Evnevo.INVWebApi.Client.Web
                 errorCode = sendMailClient.FinalErrCode;
 
                 // A success code without a parsed result is still reported as eFailed.
-                if (sendMailClient.ReturnResult == null && errorCode == SendMailErrCode.eSucceeded)
+                if (sendMailClient.ReturnResult == null && errorCode == SendMailErrCode.sSucceeded)
                 {
                     errorCode = SendMailErrCode.eFailed;
                 }
@@ -131,7 +129,7 @@ namespace Evnevo.INVWebApi.Client.Web
                 {
                     mailDomainList = getMailDomainClient.ReturnResult.MailDomainList;
                 }
-                else if (errorCode == SendMailErrCode.eSucceeded)
+                else if (errorCode == SendMailErrCode.sSucceeded)
                 {
                     errorCode = SendMailErrCode.eFailed;
                 }
@@ -178,7 +176,7 @@ namespace Evnevo.INVWebApi.Client.Web
                 {
                     blobPath = sendFileClient.ReturnResult.BlobPath;
                 }
-                else if (errorCode == SendMailErrCode.eSucceeded)
+                else if (errorCode == SendMailErrCode.sSucceeded)
                 {
                     errorCode = SendMailErrCode.eFailed;
                 }
@@ -224,7 +222,7 @@ namespace Evnevo.INVWebApi.Client.Web
                     // may differ in count and order from what was sent.
                     mailList = mailSuppressionClient.ReturnResult.MailSuppressionList;
                 }
-                else if (errorCode == SendMailErrCode.eSucceeded)
+                else if (errorCode == SendMailErrCode.sSucceeded)
                 {
                     errorCode = SendMailErrCode.eFailed;
                 }
@@ -261,7 +259,7 @@ namespace Evnevo.INVWebApi.Client.Web
 
                 errorCode = downloadFileClient.FinalErrCode;
 
-                if (downloadFileClient.ReturnResult == null && errorCode == SendMailErrCode.eSucceeded)
+                if (downloadFileClient.ReturnResult == null && errorCode == SendMailErrCode.sSucceeded)
                 {
                     errorCode = SendMailErrCode.eFailed;
                 }
@@ -313,7 +311,7 @@ namespace Evnevo.INVWebApi.Client.Web
                 {
                     ResultMailList = resultMailClient.ReturnResult.MailResultList;
                 }
-                else if (errorCode == SendMailErrCode.eSucceeded)
+                else if (errorCode == SendMailErrCode.sSucceeded)
                 {
                     errorCode = SendMailErrCode.eFailed;
                 }

@@ -6,7 +6,6 @@ namespace Evnevo.INVWebApi.Client.Web.Client
     using BuyReqErrCode = Evnevo.INVWebApi.Client.ComDef.SendMailErrCode;
     using Env = Evnevo.INVWebApi.Client.Env.EnvFacade;
     using Extensions = Evnevo.INVWebApi.Client.Extensions;
-    using HttpStatusCode = Evnevo.INVWebApi.Client.ComDef.HttpStatusCode;
 
     /// <summary>
     /// Base for the endpoint clients: it sends an encrypted JSON body by POST and turns known

@@ -1,8 +1,6 @@
 namespace Evnevo.INVWebApi.Client.Web.Client
 {
     using Evnevo.INVWebApi.Client.Extensions ;
-    using StatusCode       = Evnevo.INVWebApi.Client.ComDef.HttpStatusCode ;
-    using ErrorCode        = Evnevo.INVWebApi.Client.ComDef.HttpErrorCode ;
     using INVRestReturn    = Evnevo.INVWebApi.Client.Web.Result.RestReturnWithProtect ;
     using SearchMailParam  = Evnevo.INVWebApi.Client.Web.Param.SearchMailParam ;
     using SendMailReturnCode    = Evnevo.INVWebApi.Client.ComDef.SendMailErrCode ;

@@ -1,6 +1,7 @@
 namespace Evnevo.INVWebApi.Client.Web.Client
 {
     using System;
+    using Evnevo.INVWebApi.Client.Extensions;
     using ComDef             = Evnevo.INVWebApi.Client.ComDef;
     using Env                = Evnevo.INVWebApi.Client.Env.EnvFacade;
     using Extensions         = Evnevo.INVWebApi.Client.Extensions;
@@ -49,9 +50,8 @@ namespace Evnevo.INVWebApi.Client.Web.Client
         }
 
         /// <summary>
-        /// _finalErrCode starts as eFailed and is only ever set to eFailed below, so FinalErrCode
-        /// always reports eFailed after this call; callers have to inspect RestReturn to tell the
-        /// outcome.
+        /// The reply is mapped with ToSendMailErrCode as in the other clients; a success with no
+        /// result is still reported as eFailed.
         /// </summary>
         public void SendRequest()
         {
@@ -66,8 +66,12 @@ namespace Evnevo.INVWebApi.Client.Web.Client
                 this.Post<Param.SendMailParam>(strUri,
                                                 RequestParam,
                                                 out _restReturn);
+                if (_restReturn != null)
+                {
+                    _finalErrCode = _restReturn.ToSendMailErrCode();
+                }
                 // The null check covers the case where Post returns without a reply.
-                if (_restReturn == null || String.IsNullOrEmpty(_restReturn.Result))
+                if ((_restReturn == null || String.IsNullOrEmpty(_restReturn.Result)) && _finalErrCode == ComDef.SendMailErrCode.sSucceeded)
                 {
                     _finalErrCode = ComDef.SendMailErrCode.eFailed;
                 }
