@@ -140,6 +140,7 @@ namespace WebApiStub
                         ["FileName"] = basics[i]["FileName"],
                         ["Emails"] = new JArray(emails),
                     });
+                    Console.WriteLine("RegistSendMail: {0} {1}, file {2} bytes", form["SeikyusyoGUID"], basics[i]["FileName"], Blob((string)basics[i]["FileInfo"]).Length);
                 }
             }
             return Reply(0, null, new JObject());

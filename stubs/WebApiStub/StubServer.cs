@@ -23,6 +23,8 @@ namespace WebApiStub
 
         public InvMailService InvMail { get; }
 
+        public SalLinkService SalLink { get; }
+
         public string BaseUrl { get; }
 
         public StubServer(int port, string dataDir = null)
@@ -31,6 +33,7 @@ namespace WebApiStub
             BaseUrl = "http://127.0.0.1:" + port + "/";
             Invoice = new InvoiceService(Path.Combine(dataDir, "invoice.json"));
             InvMail = new InvMailService(Path.Combine(dataDir, "invmail.json"));
+            SalLink = new SalLinkService(Path.Combine(dataDir, "salink.json"));
             _listener.Prefixes.Add(BaseUrl);
         }
 
@@ -81,6 +84,12 @@ namespace WebApiStub
                 {
                     status = 200;
                     reply = InvMail.Handle(path.Substring("/inv/api/".Length), body);
+                }
+                else if (path.StartsWith("/vm1/") || path.StartsWith("/vm1s/"))
+                {
+                    string[] parts = path.Split(new[] { '/' }, 3);
+                    status = 200;
+                    reply = SalLink.Handle(parts[1], parts[2], body);
                 }
                 else
                 {

@@ -25,7 +25,7 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Extensions
             try
             {
                 // hintMessage is discarded. Exceptions from Protect propagate unchanged.
-                result = Protect.EncryptStringAES(src, _sCommonPassword, ref hintMessage);
+                result = Protect.EncryptStringAES(src, _sCommonPassword, out hintMessage);
             }
             catch
             {
@@ -42,7 +42,7 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Extensions
             {
                 // Any failure to decrypt reaches the calling client's SendRequest and is rethrown
                 // from there.
-                result = Decode.DecryptStringAES(src, _sCommonPassword, ref hintMessage);
+                result = Decode.DecryptStringAES(src, _sCommonPassword, out hintMessage);
             }
             catch
             {

@@ -548,7 +548,15 @@ namespace Quanevex.SalLinkWebApi.VM1Client
                 UriBuilder uri = new UriBuilder(webPortalUrl + "Home/MA1Login" + "?param=" + value);
 
                 // 既規定のブラウザでウェブを開きます
-                Process.Start(uri.Uri.AbsoluteUri);
+                // Mono (6.6 以降) は URL を既定のブラウザへ渡せないため、Windows 以外では xdg-open に渡す
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    Process.Start(uri.Uri.AbsoluteUri);
+                }
+                else
+                {
+                    Process.Start("xdg-open", uri.Uri.AbsoluteUri);
+                }
                 // Success means only that the browser was started; the portal sign-in itself is
                 // not checked.
                 return SLCErrCodeVM1.sSucceeded;

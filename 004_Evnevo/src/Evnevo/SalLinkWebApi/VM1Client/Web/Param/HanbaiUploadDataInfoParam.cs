@@ -6,31 +6,32 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Param
     /// <summary>
     /// 販売仕入情報アップロードのクラスです
     /// </summary>
+    [DataContract]
     internal class HanbaiUploadDataInfoParam
     {
         /// <summary>
         /// 認証トークンのデータメンバです
         /// </summary>
         [DataMember(Name = "Token")]
-        public string TokenDataMember { get; set; }
+        public string TokenDataMember { get { return this.Token; } set { this.Token = value; } }
 
         /// <summary>
         /// ユニバーサルコードのデータメンバです
         /// </summary>
         [DataMember(Name = "UniKCd")]
-        public long UniKCdDataMember { get; set; }
+        public long UniKCdDataMember { get { return this.UniKCd; } set { this.UniKCd = value; } }
 
         /// <summary>
         /// 販売仕入情報のデータメンバです
         /// </summary>
         [DataMember(Name = "DataInfoList")]
-        public List<HanbaiFileInfo> DataInfoListDataMember { get; set; }
+        public List<HanbaiFileInfo> DataInfoListDataMember { get { return this.DataInfoList; } set { this.DataInfoList = value; } }
 
         /// <summary>
         /// 取消対象UpdateIDのデータメンバです
         /// </summary>
         [DataMember(Name = "GroupNo")]
-        public string GroupNoDataMember { get; set; }
+        public string GroupNoDataMember { get { return this.GroupNo; } set { this.GroupNo = value; } }
 
         /// <summary>
         /// 認証トークンのゲッター、セッターです
@@ -63,8 +64,7 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Param
         {
             // データの初期化
             this.Token = null;
-            // These set the ignored properties; the DataMember properties are separate
-            // auto-properties and do not mirror them.
+            // The DataMember properties mirror these, so the values set here are what is sent.
             this.UniKCd = 0;
             this.DataInfoList = new List<HanbaiFileInfo>();
             // GroupNo starts empty, the value that marks the first record of a group.

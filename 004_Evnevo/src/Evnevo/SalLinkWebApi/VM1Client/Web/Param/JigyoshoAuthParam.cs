@@ -6,6 +6,7 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Param
     /// <summary>
     /// 事業所認証のクラスです
     /// </summary>
+    [DataContract]
     internal class JigyoshoAuthParam
     {
         /// <summary>
@@ -39,8 +40,6 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Param
         {
             // 初期化処理
             this.Token = null;
-            // This class has no DataContract attribute, so which members a serializer picks up
-            // depends on the serializer used.
             this.UniKCd = 0;
         }
     }
