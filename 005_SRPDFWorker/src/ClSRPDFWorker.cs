@@ -805,31 +805,7 @@ namespace SRPDFWorker
                     PdfImportedPage page = writer.GetImportedPage(reader, ipg);
 
                     // ページ回転処理
-                    int rotation = reader.GetPageRotation(ipg);
-                    if (rotation == 90)
-                    {
-                        // Pages with a /Rotate of 90 are drawn through the matrix
-                        // (0,-1,1,0,0,H), which maps a source point (x,y) to (y, H-x). H is the
-                        // height of the rotated page box. For a 595x842 page rotated 90, the box
-                        // is 842 wide and 595 high, so the source origin (0,0) lands at (0,595)
-                        // and the content shows as on the source page.
-                        cb.AddTemplate(page, 0, -1f, 1f, 0, 0, reader.GetPageSizeWithRotation(ipg).Height);
-                    }
-                    else if (rotation == 180)
-                    {
-                        // 180: (x,y) becomes (W-x, H-y), W and H being the rotated page box.
-                        cb.AddTemplate(page, -1f, 0, 0, -1f, reader.GetPageSizeWithRotation(ipg).Width, reader.GetPageSizeWithRotation(ipg).Height);
-                    }
-                    else if (rotation == 270)
-                    {
-                        // 270: (x,y) becomes (W-y, x). Any other rotation value is copied with the
-                        // identity matrix.
-                        cb.AddTemplate(page, 0, 1f, -1f, 0, reader.GetPageSizeWithRotation(ipg).Width, 0);
-                    }
-                    else
-                    {
-                        cb.AddTemplate(page, 1f, 0, 0, 1f, 0, 0);
-                    }
+                    AddRotatedTemplate(cb, page, reader, ipg);
                 }
             }
             catch
@@ -2429,27 +2405,8 @@ namespace SRPDFWorker
                             // 読込ページ取得
                             PdfImportedPage page = writer.GetImportedPage(reader1, ipg);
 
-                            // ページ回転処理
-                            int rotation = reader1.GetPageRotation(ipg);
-                            // Same rotation handling as in SplitPdf: 90, 180 and 270 degree pages
-                            // come out as on the source page. Other rotation values use the
-                            // identity matrix.
-                            if (rotation == 90)
-                            {
-                                cb.AddTemplate(page, 0, -1f, 1f, 0, 0, reader1.GetPageSizeWithRotation(ipg).Height);
-                            }
-                            else if (rotation == 180)
-                            {
-                                cb.AddTemplate(page, -1f, 0, 0, -1f, reader1.GetPageSizeWithRotation(ipg).Width, reader1.GetPageSizeWithRotation(ipg).Height);
-                            }
-                            else if (rotation == 270)
-                            {
-                                cb.AddTemplate(page, 0, 1f, -1f, 0, reader1.GetPageSizeWithRotation(ipg).Width, 0);
-                            }
-                            else
-                            {
-                                cb.AddTemplate(page, 1f, 0, 0, 1f, 0, 0);
-                            }
+                            // ページ回転処理 (SplitPdf と同じ)
+                            AddRotatedTemplate(cb, page, reader1, ipg);
                         }
 
                     }
@@ -2487,6 +2444,43 @@ namespace SRPDFWorker
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// 読込ページを元ページと同じ向きに見えるよう配置する
+        /// </summary>
+        /// <param name="cb"></param>
+        /// <param name="page"></param>
+        /// <param name="reader"></param>
+        /// <param name="ipg"></param>
+        private static void AddRotatedTemplate(PdfContentByte cb, PdfImportedPage page, PdfReader reader, int ipg)
+        {
+            int rotation = reader.GetPageRotation(ipg);
+            Rectangle size = reader.GetPageSizeWithRotation(ipg);
+            if (rotation == 90)
+            {
+                // Pages with a /Rotate of 90 are drawn through the matrix
+                // (0,-1,1,0,0,H), which maps a source point (x,y) to (y, H-x). H is the
+                // height of the rotated page box. For a 595x842 page rotated 90, the box
+                // is 842 wide and 595 high, so the source origin (0,0) lands at (0,595)
+                // and the content shows as on the source page.
+                cb.AddTemplate(page, 0, -1f, 1f, 0, 0, size.Height);
+            }
+            else if (rotation == 180)
+            {
+                // 180: (x,y) becomes (W-x, H-y), W and H being the rotated page box.
+                cb.AddTemplate(page, -1f, 0, 0, -1f, size.Width, size.Height);
+            }
+            else if (rotation == 270)
+            {
+                // 270: (x,y) becomes (W-y, x). Any other rotation value is copied with the
+                // identity matrix.
+                cb.AddTemplate(page, 0, 1f, -1f, 0, size.Width, 0);
+            }
+            else
+            {
+                cb.AddTemplate(page, 1f, 0, 0, 1f, 0, 0);
+            }
         }
 
         /// <summary>
