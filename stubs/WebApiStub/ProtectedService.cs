@@ -60,11 +60,5 @@ namespace WebApiStub
             string msg;
             return Decode.DecryptStringAES(src, _password, out msg);
         }
-
-        protected string Encrypt(string src)
-        {
-            string msg;
-            return Protect.EncryptStringAES(src, _password, out msg);
-        }
     }
 }
