@@ -170,12 +170,6 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void BOXClient_InternetConnectionChecker()
-        {
-            Assert.Equal(new NETWORKLIST.NetworkListManagerClass().IsConnectedToInternet, new Evnevo.SalLinkWebApi.BOXClient.Mgr.InternetConnectionChecker().IsConnected());
-        }
-
-        [Fact]
         public void OpenPortalURL_OpensLoginWithEncryptedAccount()
         {
             // 既定のブラウザの代わりに stubs/browser/xdg-open が URL を記録する

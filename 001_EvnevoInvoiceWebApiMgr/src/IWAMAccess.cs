@@ -2,6 +2,7 @@ using Evnevo.InvoiceWebApiMgr.Env;
 using Evnevo.InvoiceWebApiMgr.Mgr;
 using Evnevo.InvoiceWebApiMgr.Models;
 using Evnevo.InvoiceWebApiMgr.API;
+using Evnevo.SalLinkWebApi.BOXClient.Mgr;
 using System.Net;
 
 namespace Evnevo.InvoiceWebApiMgr
