@@ -230,6 +230,7 @@ namespace Evnevo.INVWebApi.Client.Forms
         private void ProgressForm_Load(object sender, EventArgs e)
         {
             cancelButton.Visible = CanCancel;
+            cancelButton.Enabled = CanCancel;
             // The form is shrunk by the hidden button's height so no empty gap remains at the
             // bottom.
             if (!CanCancel) { this.Height -= cancelButton.Height; }

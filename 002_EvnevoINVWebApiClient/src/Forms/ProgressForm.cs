@@ -184,6 +184,7 @@ namespace Evnevo.INVWebApi.Client.Forms
         private void ProgressForm_Load(object sender, EventArgs e)
         {
             cancelButton.Visible = CanCancel;
+            cancelButton.Enabled = CanCancel;
             if (!CanCancel)
             {
                 this.Height -= cancelButton.Height;

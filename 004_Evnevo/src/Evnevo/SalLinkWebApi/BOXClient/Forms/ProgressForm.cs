@@ -219,8 +219,9 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Forms
         /// </summary>
         private void ProgressForm_Load(object sender, EventArgs e)
         {
-            // 処理中止ボタンの表示・非表示
+            // 処理中止ボタンの表示・非表示と有効・無効
             this.cancelButton.Visible = CanCancel;
+            this.cancelButton.Enabled = CanCancel;
 
             // キャンセル不可ならボタン分だけ高さを縮める
             if(!this.CanCancel)
