@@ -48,14 +48,16 @@ namespace Evnevo.INVWebApi.Client.Env
         {
             get
             {
-                // The null check and the creation are not both inside the lock. Two threads that
-                // pass the check at the same moment can each create an instance, and the last one
-                // assigned wins.
+                // The null check is repeated inside the lock, so two threads that pass the first
+                // check at the same moment still create only one instance.
                 if (_instance == null)
                 {
                     lock (_lockHandle)
                     {
-                        _instance = new EnvFacade();
+                        if (_instance == null)
+                        {
+                            _instance = new EnvFacade();
+                        }
                     }
                 }
                 // InitialLoad must run before ModConf is read, otherwise ModConf is null.

@@ -21,7 +21,10 @@ namespace Evnevo.INVWebApi.Client.Env
                 {
                     lock (_lockHandle)
                     {
-                        _instance = new EnvFacade();
+                        if (_instance == null)
+                        {
+                            _instance = new EnvFacade();
+                        }
                     }
                 }
                 return _instance;
