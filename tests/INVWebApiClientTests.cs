@@ -73,7 +73,7 @@ namespace BackEnd.Tests
                     ["SendInfoList"] = new JArray(new JObject
                     {
                         ["SendTiming"] = 0, ["Email"] = "to" + i + "@example.co.jp",
-                        ["CC"] = new JArray(i == 0 ? "bounce@example.com" : "cc@example.co.jp"), ["MailTitle"] = "請求書", ["MailContents"] = "本文",
+                        ["CC"] = i == 2 ? null : new JArray(i == 0 ? "bounce@example.com" : "cc@example.co.jp"), ["MailTitle"] = "請求書", ["MailContents"] = "本文",
                     }),
                 });
             }
@@ -141,7 +141,7 @@ namespace BackEnd.Tests
         public void RegisterSendMail_ThenCheckMailAndDownloadFile()
         {
             Auth();
-            // 1件目は分割サイズ(1000)を超える2500バイト、計11件でダウンロードは2バッチになる
+            // 1件目は分割サイズ(1000)を超える2500バイト、計11件でダウンロードは2バッチになる。3件目はCC無し
             byte[][] files = Enumerable.Range(0, 11).Select(i => Bytes(i == 0 ? 2500 : 100 + i, i)).ToArray();
             string err;
             Assert.Equal(SendMailErrCode.sSucceeded, _access.RegisterSendMail(_token, WriteInput(files), out err));
@@ -191,6 +191,9 @@ namespace BackEnd.Tests
             Assert.Equal(SendMailErrCode.eApiAuthError, _access.GetMailDomain("unknown", out domains, out err));
             Assert.Null(domains);
             Assert.Equal(SendMailErrCode.eApiAuthError, _access.SendMailNoticeRegistered("unknown", "a@example.co.jp", "t", "b"));
+
+            // 読めない入力JSONは登録されず、成功とは返さない
+            Assert.Equal(SendMailErrCode.eExceptionOccurred, _access.RegisterSendMail(_token, Path.Combine(_dir, "none.json"), out err));
 
             // 中身の無いファイルは送られず、未登録のファイルとして断られる
             string json = WriteInput(Bytes(0, 0));

@@ -213,9 +213,12 @@ namespace Evnevo.INVWebApi.Client
             long maxSize = EnvFacade.Inst.ModConf.SplitSize;
             try
             {
-                // The return code is not checked. On a read or parse failure both arrays come back
-                // null, so both loops below are skipped.
-                GetDataSendMailJson(jsonPath, out basicInfoLstTmp, out mailInfoLstTmp);
+                // A read or parse failure ends the call with its code before anything is uploaded.
+                resCode = GetDataSendMailJson(jsonPath, out basicInfoLstTmp, out mailInfoLstTmp);
+                if (resCode != SendMailErrCode.sSucceeded)
+                {
+                    return resCode;
+                }
 
                 var basicInfoLst = new List<BasicInfoStr>();
                 if (basicInfoLstTmp != null)
@@ -311,7 +314,7 @@ namespace Evnevo.INVWebApi.Client
                                 sendInfo.SendTiming = sendInfoItem.SendTiming;
                                 sendInfo.ReservationTime = sendInfoItem.ReservationTime;
                                 sendInfo.Email = sendInfoItem.Email;
-                                sendInfo.CC = sendInfoItem.CC.ToList();
+                                sendInfo.CC = sendInfoItem.CC?.ToList() ?? new List<string>();
                                 sendInfo.MailTitle = sendInfoItem.MailTitle;
                                 sendInfo.MailContents = sendInfoItem.MailContents;
                                 mailInfo.SendInfoList.Add(sendInfo);
@@ -368,19 +371,16 @@ namespace Evnevo.INVWebApi.Client
                                 if (resCodePro != SendMailErrCode.sSucceeded)
                                 {
                                     //エラーメッセージ
-                                    if (!string.IsNullOrEmpty(errSendingMail))
+                                    if (string.IsNullOrEmpty(sErrRegistSendMail))
                                     {
-                                        if (string.IsNullOrEmpty(sErrRegistSendMail))
-                                        {
-                                            // Each failed batch adds one line holding the code,
-                                            // the server message and the batch size. A failure
-                                            // with an empty server message adds no line.
-                                            sErrRegistSendMail = string.Format("エラー（{0}）：{1}（{2}メールを送信失敗しました。）", resCodePro, errSendingMail, basicInfoBatch.Count);
-                                        }
-                                        else
-                                        {
-                                            sErrRegistSendMail += Environment.NewLine + string.Format("エラー（{0}）：{1}（{2}メールを送信失敗しました。）", resCodePro, errSendingMail, basicInfoBatch.Count);
-                                        }
+                                        // Each failed batch adds one line holding the code,
+                                        // the server message and the batch size, even when
+                                        // the server sent no message.
+                                        sErrRegistSendMail = string.Format("エラー（{0}）：{1}（{2}メールを送信失敗しました。）", resCodePro, errSendingMail, basicInfoBatch.Count);
+                                    }
+                                    else
+                                    {
+                                        sErrRegistSendMail += Environment.NewLine + string.Format("エラー（{0}）：{1}（{2}メールを送信失敗しました。）", resCodePro, errSendingMail, basicInfoBatch.Count);
                                     }
 
                                     //失敗リストバッチ
@@ -407,7 +407,7 @@ namespace Evnevo.INVWebApi.Client
                     if (!string.IsNullOrEmpty(sErrRegistSendMail))
                     {
                         errMsg = sErrRegistSendMail;
-                        // Any batch failure that left a message turns the whole call into
+                        // Any batch failure turns the whole call into
                         // eApiInvalidData.
                         resCode = SendMailErrCode.eApiInvalidData;
                     }
@@ -567,16 +567,13 @@ namespace Evnevo.INVWebApi.Client
                                 if (resCodePro != SendMailErrCode.sSucceeded)
                                 {
                                     //エラーメッセージ
-                                    if (!string.IsNullOrEmpty(errdownLoadFile))
+                                    if (string.IsNullOrEmpty(sErrDownloadFile))
                                     {
-                                        if (string.IsNullOrEmpty(sErrDownloadFile))
-                                        {
-                                            sErrDownloadFile = string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errdownLoadFile, downloadFileInfoBatch.Count);
-                                        }
-                                        else
-                                        {
-                                            sErrDownloadFile += Environment.NewLine + string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errdownLoadFile, downloadFileInfoBatch.Count);
-                                        }
+                                        sErrDownloadFile = string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errdownLoadFile, downloadFileInfoBatch.Count);
+                                    }
+                                    else
+                                    {
+                                        sErrDownloadFile += Environment.NewLine + string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errdownLoadFile, downloadFileInfoBatch.Count);
                                     }
                                 }
                             }
@@ -700,18 +697,15 @@ namespace Evnevo.INVWebApi.Client
                                 if (resCodePro != SendMailErrCode.sSucceeded)
                                 {
                                     //エラーメッセージ
-                                    if (!string.IsNullOrEmpty(errResultMail))
+                                    if (string.IsNullOrEmpty(sErrResultMail))
                                     {
-                                        if (string.IsNullOrEmpty(sErrResultMail))
-                                        {
-                                            // The count in this message is the total number of
-                                            // searched items, not the size of the failing batch.
-                                            sErrResultMail = string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errResultMail, searchMailInfoParamList.Count);
-                                        }
-                                        else
-                                        {
-                                            sErrResultMail += Environment.NewLine + string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errResultMail, searchMailInfoParamList.Count);
-                                        }
+                                        // The count in this message is the total number of
+                                        // searched items, not the size of the failing batch.
+                                        sErrResultMail = string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errResultMail, searchMailInfoParamList.Count);
+                                    }
+                                    else
+                                    {
+                                        sErrResultMail += Environment.NewLine + string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errResultMail, searchMailInfoParamList.Count);
                                     }
                                 }
                             }
