@@ -63,11 +63,12 @@ namespace Evnevo.INVWebApi.Client.Web.Client
         }
 
         /// <summary>
-        /// _returnResult is not cleared here, so a value from an earlier call can remain.
+        /// _returnResult is cleared first, so no value from an earlier call remains.
         /// </summary>
         public void SendRequest()
         {
             _restReturn = null;
+            _returnResult = null;
             _finalErrCode = ComDef.SendMailErrCode.eFailed;
 
             try

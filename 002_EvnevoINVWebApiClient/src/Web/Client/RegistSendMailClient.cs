@@ -64,12 +64,12 @@ namespace Evnevo.INVWebApi.Client.Web.Client
         }
 
         /// <summary>
-        /// Unlike the other clients, this method leaves _returnResult alone, so it can still hold
-        /// the result of an earlier call.
+        /// _returnResult is cleared first, so it never holds the result of an earlier call.
         /// </summary>
         public void SendRequest()
         {
             _restReturn = null;
+            _returnResult = null;
             _finalErrCode = ComDef.SendMailErrCode.eFailed;
 
             try

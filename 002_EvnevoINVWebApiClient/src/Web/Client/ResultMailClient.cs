@@ -52,12 +52,12 @@ namespace Evnevo.INVWebApi.Client.Web.Client
         }
 
         /// <summary>
-        /// _returnResult is not reset here, so after a failed call it can still hold the earlier
-        /// result.
+        /// _returnResult is reset first, so after a failed call it holds no earlier result.
         /// </summary>
         public void SendRequest()
         {
             _restReturn     = null;
+            _returnResult   = null;
             _finalErrCode  = SendMailReturnCode.eFailed;
 
             try
