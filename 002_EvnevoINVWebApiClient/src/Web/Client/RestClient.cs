@@ -51,6 +51,7 @@ namespace Evnevo.INVWebApi.Client.Web.Client
                 {
                     restRet.ErrCode = -1;
                     restRet.StatusCode = (int)response.StatusCode;
+                    response.Close();
                 }
                 else
                 {

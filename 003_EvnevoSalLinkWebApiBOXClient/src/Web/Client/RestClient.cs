@@ -61,6 +61,7 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Web.Client
                 // 30404 if that value is defined.
                 restRet.ErrCode = -1;
                 restRet.StatusCode = (int)(response.StatusCode);
+                response.Close();
             }
             else
             {

@@ -36,6 +36,7 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Client {
                 if (response != null) {
                     restRet.ErrCode = -1;
                     restRet.StatusCode = (int) response.StatusCode;
+                    response.Close();
                 } else {
                     restRet.ErrCode = 39999;
                     restRet.ErrorCodeUpdateManualy = true;
