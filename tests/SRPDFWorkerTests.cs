@@ -198,6 +198,12 @@ namespace BackEnd.Tests
             PdfReader reader = Open(b, "pw");
             Assert.Equal("v", reader.Info["Key"]);
             Assert.Equal(PdfName.Useoutlines, reader.Catalog.Get(PdfName.Pagemode));
+
+            // 検査で外れた組は値ごと飛ばし、続く組を読み違えない.
+            string c = MakePdf("c.pdf", 1);
+            Assert.Equal(30, Run("7", WriteList("l7c.txt", c + "\t\t4\t\"1\"\t0\t\"T\"\t1\t\"A\"")));
+            Assert.Equal("T", Open(c).Info["Title"]);
+            Assert.Equal("A", Open(c).Info["Author"]);
         }
 
         [Fact]
@@ -240,12 +246,16 @@ namespace BackEnd.Tests
         public void Mode12_SplitsFromList()
         {
             string pdf = MakePdf("a.pdf", 4, new[] { 0, 0, 180, 0 });
-            string list = WriteList("l12.txt", pdf + "\t\t1\t2\t" + P("x.pdf"), "\"" + pdf + "\"\t\"\"\t3\t4\t" + P("y.pdf"));
+            string b = MakePdf("b.pdf", 2, null, "pw", "pw");
+            string list = WriteList("l12.txt", pdf + "\t\t1\t2\t" + P("x.pdf"), "\"" + pdf + "\"\t\"\"\t3\t4\t" + P("y.pdf"), b + "\tpw\t2\t2\t" + P("z.pdf"));
             Assert.Equal(0, Run("12", list));
             Assert.Equal(2, Open(P("x.pdf")).NumberOfPages);
             PdfReader y = Open(P("y.pdf"));
             Assert.Equal(2, y.NumberOfPages);
             Assert.Contains("-1 0 0 -1 595 842 cm", Encoding.ASCII.GetString(y.GetPageContent(1)));
+            // パスワード付きの入力は単一の分割と同じく暗号化して書く.
+            Assert.Throws<BadPasswordException>(() => Open(P("z.pdf")));
+            Assert.True(Open(P("z.pdf"), "pw").IsEncrypted());
         }
 
         [Fact]

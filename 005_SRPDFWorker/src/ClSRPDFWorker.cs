@@ -1949,9 +1949,10 @@ namespace SRPDFWorker
                             sValue = ReplaceQuotation(sLineParts[i + 1]);
                             if (CheckProperty(sItemNo, sValue) != 0)
                             {
-                                // A group that fails its check only advances the index by one, so
-                                // the next field read is that group's value.
+                                // A group that fails its check is skipped with its value, so the
+                                // next field read is the next group's item.
                                 bErrorFlag = false;
+                                i++;
                                 continue;
                             }
 
@@ -2283,13 +2284,6 @@ namespace SRPDFWorker
             }
             catch (Exception)
             {
-                // On failure the partial temporary file is removed and the source is left as it
-                // was.
-                if (File.Exists(tmpFile))
-                {
-                    File.Delete(tmpFile);
-                }
-
                 // ファイルが作成されていない場合はnullになる
                 if (copy != null)
                 {
@@ -2309,6 +2303,13 @@ namespace SRPDFWorker
                 if (reader != null)
                 {
                     reader.Close();
+                }
+
+                // On failure the partial temporary file is removed once its stream is closed, and
+                // the source is left as it was.
+                if (File.Exists(tmpFile))
+                {
+                    File.Delete(tmpFile);
                 }
                 return false;
             }
@@ -2389,6 +2390,13 @@ namespace SRPDFWorker
                         // ドキュメント＆ドキュメントライター
                         document1 = new Document(reader1.GetPageSizeWithRotation(iStartNo));
                         PdfWriter writer = PdfWriter.GetInstance(document1, new FileStream(sNewFilePath, FileMode.Create));
+
+                        // SplitPdf と同じく、パスワード付きの入力は同じパスワードで暗号化する
+                        if (sPass1 != "")
+                        {
+                            // 暗号化
+                            writer.SetEncryption(true, sPass1, sPass1, PdfWriter.ALLOW_PRINTING | PdfWriter.ALLOW_COPY);
+                        }
 
                         // ドキュメントを開く
                         document1.Open();
