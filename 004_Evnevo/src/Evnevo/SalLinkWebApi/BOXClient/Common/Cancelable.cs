@@ -127,9 +127,11 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Common
             // 廃棄済みだったら
             ThrowIfDisposed();
 
-            // Throws whether or not cancellation was requested, so check IsCancellationRequested
-            // first.
-            throw new CancelledException("operation cancelled");
+            // キャンセル要求を受けているならば
+            if (IsCancellationRequested)
+            {
+                throw new CancelledException("operation cancelled");
+            }
         }
 
         #endregion
