@@ -182,6 +182,8 @@ namespace BackEnd.Tests
             Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
             Environment.SetEnvironmentVariable("PATH", Path.Combine(root, "stubs", "browser") + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
 
+            // 引用符や \ を含むパスワードもそのまま渡る
+            _account.Password = "pa\"ss\\01";
             string err;
             Assert.True(SLCErrCodeVM1.sSucceeded == _access.OpenPortalURL(ref _account, "https://portal.example/", out err), err);
             for (int i = 0; i < 100 && !File.Exists(log); i++)
@@ -195,7 +197,7 @@ namespace BackEnd.Tests
             JObject account = JObject.Parse(Decode.DecryptStringAES(param, "<PASSPROTECT_COMMON_PASSWORD>", out msg));
             Assert.Equal("K001", (string)account["KikCd"]);
             Assert.Equal("user01", (string)account["UserId"]);
-            Assert.Equal("pass01", (string)account["Password"]);
+            Assert.Equal("pa\"ss\\01", (string)account["Password"]);
         }
 
         [Fact]

@@ -533,11 +533,11 @@ namespace Quanevex.SalLinkWebApi.VM1Client
 
             try
             {
-                // Values are joined without JSON escaping, so a quote or backslash in any field
-                // yields invalid JSON.
-                string kikCd = "\"KikCd\":\"" + account.KikCd + "\"";
-                string userId = "\"UserId\":\"" + account.UserId + "\"";
-                string password = "\"Password\":\"" + account.Password + "\"";
+                // Each value is written as an escaped JSON string, so a quote or backslash in a
+                // field stays part of its value.
+                string kikCd = "\"KikCd\":" + JsonConvert.ToString(account.KikCd);
+                string userId = "\"UserId\":" + JsonConvert.ToString(account.UserId);
+                string password = "\"Password\":" + JsonConvert.ToString(account.Password);
 
                 string value = "{" + kikCd + "," + userId + "," + password + "}";
                 // The whole JSON, password included, is protected and then URL-encoded so it can
