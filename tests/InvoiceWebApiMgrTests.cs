@@ -76,7 +76,8 @@ namespace BackEnd.Tests
         [Fact]
         public void Initiate_RedactedIdLeavesIdUnset_ServiceRefuses()
         {
-            Settings.id = null;
+            // 復号できなければ、前の呼び出しのIDも残さない
+            Settings.id = "earlier-id";
             _access.Initiate("1", "security-code");
             Assert.Null(Settings.id);
 

@@ -47,7 +47,8 @@ namespace Evnevo.InvoiceWebApiMgr
         public void Initiate(string sAppSymbol, string sSecurityCode)
         {
             // Any exception here is swallowed, including a failed decryption or a null symbol. The
-            // caller gets no signal, and Settings.id keeps whatever value it had before.
+            // caller gets no signal, and Settings.id is cleared, so no ID from an earlier call
+            // stays in use.
             try
             {
                 // OR-ing adds TLS 1.2 to the protocols already enabled instead of replacing them.
@@ -60,6 +61,7 @@ namespace Evnevo.InvoiceWebApiMgr
             }
             catch
             {
+                Settings.id = null;
             }
         }
 
