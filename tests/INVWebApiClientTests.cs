@@ -197,6 +197,12 @@ namespace BackEnd.Tests
 
             // 中身の無いファイルは送られず、未登録のファイルとして断られる
             string json = WriteInput(Bytes(0, 0));
+            // 基本情報とメール情報の件数が合わなければ登録されず、成功とは返さない
+            var input = JObject.Parse(File.ReadAllText(json, Encoding.GetEncoding("Shift_JIS")));
+            input["MailInfoList"] = new JArray();
+            string unpaired = Path.Combine(_dir, "unpaired.json");
+            File.WriteAllText(unpaired, input.ToString(), Encoding.GetEncoding("Shift_JIS"));
+            Assert.Equal(SendMailErrCode.eApiInvalidParameter, _access.RegisterSendMail(_token, unpaired, out err));
             Assert.Equal(SendMailErrCode.eApiInvalidData, _access.RegisterSendMail(_token, json, out err));
 
             // サーバが返すパスが BOX_orgdata の外を指す

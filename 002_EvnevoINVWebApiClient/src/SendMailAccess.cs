@@ -324,9 +324,9 @@ namespace Evnevo.INVWebApi.Client
                         mailInfoLst.Add(mailInfo);
                     }
                 }
-                // Basic and mail entries are paired by position, so the counts must match. If a
-                // list is empty or the counts differ, nothing is registered and the current
-                // resCode is returned with no message.
+                // Basic and mail entries are paired by position, so the counts must match. If both
+                // lists are empty, nothing is registered; if the counts differ, nothing is
+                // registered and eApiInvalidParameter is returned.
                 if (mailInfoLst.Count != 0 && basicInfoLst.Count != 0 && basicInfoLst.Count == mailInfoLst.Count)
                 {
                     resCode = SendMailErrCode.sSucceeded;
@@ -411,6 +411,10 @@ namespace Evnevo.INVWebApi.Client
                         // eApiInvalidData.
                         resCode = SendMailErrCode.eApiInvalidData;
                     }
+                }
+                else if (basicInfoLst.Count != mailInfoLst.Count)
+                {
+                    resCode = SendMailErrCode.eApiInvalidParameter;
                 }
             }
             catch (Exception ex)
