@@ -79,9 +79,10 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Web.Client
         /// </summary>
         public void SendRequest()
         {
-            // _returnResult is not reset, so it can still hold the result of an earlier upload
-            // when this reply has no body.
+            // _returnResult is reset, so it never holds the result of an earlier upload when
+            // this reply has no body.
             _restReturn = null;
+            _returnResult = null;
             _finalErrCode = SLCErrCode.eFailed;
             try
             {

@@ -79,9 +79,10 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Web.Client
         /// </summary>
         public void SendRequest()
         {
-            // _returnResult is not cleared here, so after a reply with an empty body it still
-            // holds the value from an earlier call.
+            // _returnResult is cleared here, so a reply with an empty body never exposes the
+            // value from an earlier call.
             _restReturn = null;
+            _returnResult = null;
             _finalErrCode = SLCErrCode.eFailed;
             try
             {

@@ -56,8 +56,9 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Client
         public void SendRequest()
         {
             this._restReturn    = null;
-            // As in the other clients, ReturnResult is left over from any earlier call when this
-            // one fails or returns an empty body.
+            // ReturnResult is reset, so nothing is left over from an earlier call when this one
+            // fails or returns an empty body.
+            this._returnResult  = null;
             this._finalErrCode  = SLCErrCodeVM1.eFailed;
 
             try

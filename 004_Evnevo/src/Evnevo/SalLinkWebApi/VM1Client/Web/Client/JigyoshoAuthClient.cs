@@ -55,9 +55,10 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Client
 
         public void SendRequest()
         {
-            // ReturnResult is not reset here, so after a call with an empty reply it still holds
-            // the result of the previous call.
+            // ReturnResult is reset here, so after a call with an empty reply it holds no result
+            // of the previous call.
             this._restReturn    = null;
+            this._returnResult  = null;
             this._finalErrCode  = SLCErrCodeVM1.eFailed;
             try
             {
