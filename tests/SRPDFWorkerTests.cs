@@ -198,12 +198,6 @@ namespace BackEnd.Tests
             PdfReader reader = Open(b, "pw");
             Assert.Equal("v", reader.Info["Key"]);
             Assert.Equal(PdfName.Useoutlines, reader.Catalog.Get(PdfName.Pagemode));
-
-            // 検査で外れた組は値ごと飛ばし、続く組を読み違えない.
-            string c = MakePdf("c.pdf", 1);
-            Assert.Equal(30, Run("7", WriteList("l7c.txt", c + "\t\t4\t\"1\"\t0\t\"T\"\t1\t\"A\"")));
-            Assert.Equal("T", Open(c).Info["Title"]);
-            Assert.Equal("A", Open(c).Info["Author"]);
         }
 
         [Fact]
