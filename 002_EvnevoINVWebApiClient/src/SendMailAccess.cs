@@ -407,8 +407,7 @@ namespace Evnevo.INVWebApi.Client
                     if (!string.IsNullOrEmpty(sErrRegistSendMail))
                     {
                         errMsg = sErrRegistSendMail;
-                        // Any batch failure turns the whole call into
-                        // eApiInvalidData.
+                        // Any batch failure turns the whole call into eApiInvalidData.
                         resCode = SendMailErrCode.eApiInvalidData;
                     }
                 }
