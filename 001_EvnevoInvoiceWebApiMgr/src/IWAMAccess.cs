@@ -80,14 +80,11 @@ namespace Evnevo.InvoiceWebApiMgr
             out IWAMRegistratedNumberInfo   json, 
             out string      errLogMsg)
         {
-            // An out parameter must be assigned on every path; the callee assigns it again.
-            errLogMsg = string.Empty;
-
-            DataByNumber cFunc = new DataByNumber();
+            DataByNumber cByNumber = new DataByNumber();
 
             // A new DataByNumber is created on each call, so no state carries over between
             // lookups.
-            return cFunc.GetDataByNumber(number, type, history, out json, out errLogMsg);
+            return cByNumber.GetDataByNumber(number, type, history, out json, out errLogMsg);
         }
 
  
@@ -98,7 +95,6 @@ namespace Evnevo.InvoiceWebApiMgr
             out IWAMRegistratedNumberInfo json, 
             out string errLogMsg)
         {
-            errLogMsg = string.Empty;
             DataByTime cByTime = new DataByTime();
 
             return cByTime.GetDataByTime(transmit_datetime_from, transmit_datetime_to, type, out json, out errLogMsg);
@@ -107,7 +103,6 @@ namespace Evnevo.InvoiceWebApiMgr
 
         public IWAMErrCode GetDataByNumTime(string number, string day, int type, out IWAMRegistratedNumberInfo json, out string errLogMsg)
         {
-            errLogMsg = string.Empty;
             DataByNumTime cByNumTime = new DataByNumTime();
 
             return cByNumTime.GetDataByNumTime(number, day, type, out json, out errLogMsg);
@@ -119,14 +114,9 @@ namespace Evnevo.InvoiceWebApiMgr
         /// </summary>
         public bool ChkConnectedToInternet()
         {
-            // This initial value is always overwritten by the check below and never returned.
-            bool bRetBool = true;
+            InternetConnectionChecker aChkInternetCon = new InternetConnectionChecker();
 
-            InternetConnectionChecker aChkInternstCon = new InternetConnectionChecker();
-
-            bRetBool = aChkInternstCon.IsConnected();
-
-            return bRetBool;
+            return aChkInternetCon.IsConnected();
         }
 
     }

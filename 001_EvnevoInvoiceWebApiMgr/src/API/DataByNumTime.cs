@@ -20,11 +20,9 @@ namespace Evnevo.InvoiceWebApiMgr.API
             // sDay is passed through exactly as given, with no format check.
             var sFile = Common.CreateSFile(sNumber, iType, null, null, sDay, 0);
 
-            IWAMWebAccess     aWebChache = new IWAMWebAccess();
+            IWAMWebAccess     aWebAccess = new IWAMWebAccess();
 
-            IWAMErrCode enumErrCode = aWebChache.ProcWebAccess(sFile.ToString(), out json, out errLogMsg);
-
-            return enumErrCode;
+            return aWebAccess.ProcWebAccess(sFile.ToString(), out json, out errLogMsg);
         }
     }
 }

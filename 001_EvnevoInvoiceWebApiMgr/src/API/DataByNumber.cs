@@ -19,19 +19,14 @@ namespace Evnevo.InvoiceWebApiMgr.API
             out IWAMRegistratedNumberInfo     json,
             out string  errLogMsg)
         {
-            errLogMsg = string.Empty;
-            IWAMErrCode enumErrCode = IWAMErrCode.Ok;
-         
             // Today's local date in yyyy-MM-dd form is sent as the reference day, for example a
             // four-digit year, then a two-digit month and day. The result therefore depends on the
             // machine's clock. No time range is given.
             var sFile = Common.CreateSFile(sNumber, iType, null, null, DateTime.Now.ToString("yyyy-MM-dd"), iHistory);
 
-            IWAMWebAccess     aWebChache = new IWAMWebAccess();
+            IWAMWebAccess     aWebAccess = new IWAMWebAccess();
 
-            enumErrCode = aWebChache.ProcWebAccess(sFile.ToString(), out json, out errLogMsg);
-
-            return enumErrCode;
+            return aWebAccess.ProcWebAccess(sFile.ToString(), out json, out errLogMsg);
         }
     }
 }

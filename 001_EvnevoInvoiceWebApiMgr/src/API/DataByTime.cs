@@ -20,11 +20,9 @@ namespace Evnevo.InvoiceWebApiMgr.API
             // fixed at 0. Both range strings are passed through without any format check.
             var sFile = Common.CreateSFile(null, iType, sTimeFrom, sTimeTo, null, 0);
 
-            IWAMWebAccess aWebChache = new IWAMWebAccess();
+            IWAMWebAccess aWebAccess = new IWAMWebAccess();
 
-            IWAMErrCode enumErrCode =  aWebChache.ProcWebAccess(sFile.ToString(), out json, out errLogMsg);
-
-            return enumErrCode;
+            return aWebAccess.ProcWebAccess(sFile.ToString(), out json, out errLogMsg);
         }
     }
 }
