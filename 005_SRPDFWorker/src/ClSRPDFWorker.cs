@@ -246,7 +246,7 @@ namespace SRPDFWorker
             }
 
             // フォント名を取得する
-            else if (nMode == 8)
+            else if (nMode == MODE_GETFONTNAME)
             {
                 // フォント名取得
                 if (GetFontName(args[1], args[2]) == false)
@@ -256,7 +256,7 @@ namespace SRPDFWorker
             }
 
             // ページを取得する
-            else if (nMode == 9)
+            else if (nMode == MODE_GETPAGECOUNT)
             {
                 // ページ数取得
                 if (GetPageCount(args[1], args[2]) == false)
@@ -266,7 +266,7 @@ namespace SRPDFWorker
             }
 
             // パスワード削除
-            else if (nMode == 10)
+            else if (nMode == MODE_REMOVEPASS)
             {
                 // パスワード解除
                 l_sUserPassword = l_sOwnerPassword = args[1];
@@ -314,45 +314,45 @@ namespace SRPDFWorker
                 // モード取得
                 int mode = Convert.ToInt32(args[0]);
                 // モード未定義?
-                if (mode != 1
-                    && mode != 2
-                    && mode != 3
-                    && mode != 4
-                    && mode != 5
-                    && mode != 6
-                    && mode != 7
+                if (mode != MODE_ENCRYPT128
+                    && mode != MODE_SPLIPTPDF
+                    && mode != MODE_JOINPDF
+                    && mode != MODE_GUIDEPDF
+                    && mode != MODE_PROPERTYPDF
+                    && mode != MODE_MULTIGUIDEPDF
+                    && mode != MODE_MULTIPROP
                     // フォント名を取得する
-                    && mode != 8
+                    && mode != MODE_GETFONTNAME
                     // パスワード削除
-                    && mode != 10
+                    && mode != MODE_REMOVEPASS
                     // PDF圧縮
-                    && mode != 11
+                    && mode != MODE_COMPRESSIONPDF
                     // ファイル分割(複数)
                     && mode != MODE_SETMULTISPLIPTLPDF
                     // ページ取得
-                    && mode != 9
+                    && mode != MODE_GETPAGECOUNT
                     )
                 {
                     return ERR_MODE;
                 }
                 // 引数チェック
-                if (mode == 1 && args.Length < 3
-                    || mode == 2 && args.Length < 6
-                    || mode == 3 && args.Length < 6
-                    || mode == 4 && args.Length < 8
-                    || mode == 5 && args.Length < 5
-                    || mode == 6 && args.Length < 4
-                    || mode == 7 && args.Length < 2
+                if (mode == MODE_ENCRYPT128 && args.Length < 3
+                    || mode == MODE_SPLIPTPDF && args.Length < 6
+                    || mode == MODE_JOINPDF && args.Length < 6
+                    || mode == MODE_GUIDEPDF && args.Length < 8
+                    || mode == MODE_PROPERTYPDF && args.Length < 5
+                    || mode == MODE_MULTIGUIDEPDF && args.Length < 4
+                    || mode == MODE_MULTIPROP && args.Length < 2
                     // フォント名を取得する
-                    || mode == 8 && args.Length < 3
+                    || mode == MODE_GETFONTNAME && args.Length < 3
                     // パスワード削除
-                    || mode == 10 && args.Length < 3
+                    || mode == MODE_REMOVEPASS && args.Length < 3
                     // PDF圧縮
-                    || mode == 11 && args.Length < 3
+                    || mode == MODE_COMPRESSIONPDF && args.Length < 3
                     // ファイル分割(複数)
                     || mode == MODE_SETMULTISPLIPTLPDF && args.Length < 2
                     // ページ取得
-                    || mode == 9 && args.Length < 3
+                    || mode == MODE_GETPAGECOUNT && args.Length < 3
                     )
                 {
                     return RET_PARAMETER_INCORRECT;
@@ -366,7 +366,7 @@ namespace SRPDFWorker
                 UTF8Encoding enc = new UTF8Encoding();
 
                 // 動作モード:暗号化
-                if (mode == 1)
+                if (mode == MODE_ENCRYPT128)
                 {
                     try
                     {
@@ -397,10 +397,10 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:その他(共通)
-                if (mode == 2 || mode == 3 || mode == 4 || mode == 5 || mode == 6)
+                if (mode == MODE_SPLIPTPDF || mode == MODE_JOINPDF || mode == MODE_GUIDEPDF || mode == MODE_PROPERTYPDF || mode == MODE_MULTIGUIDEPDF)
                 {
                     // ファイルパスチェック
-                    if (mode == 2 || mode == 3)
+                    if (mode == MODE_SPLIPTPDF || mode == MODE_JOINPDF)
                     {
                         nRet = CheckFolderPath(args[5]);
                         if (nRet != 0)
@@ -416,7 +416,7 @@ namespace SRPDFWorker
                         return nRet;
                     }
                     // パスワードチェック(2)
-                    if (mode == 3)
+                    if (mode == MODE_JOINPDF)
                     {
                         nRet = CheckPassword(args[4]);
                         if (nRet != 0)
@@ -432,7 +432,7 @@ namespace SRPDFWorker
                         return nRet;
                     }
                     // ファイルチェック(2)
-                    if (mode == 3)
+                    if (mode == MODE_JOINPDF)
                     {
                         nRet = CheckFile(args[3], args[4]);
                         if (nRet != 0)
@@ -443,7 +443,7 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:ファイル分割
-                if (mode == 2)
+                if (mode == MODE_SPLIPTPDF)
                 {
                     int iStartNo = 0;
                     int iEndNo = 0;
@@ -497,7 +497,7 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:ガイド作成
-                if (mode == 4)
+                if (mode == MODE_GUIDEPDF)
                 {
                     // PDFリーダ(1)の初期化
                     try
@@ -525,7 +525,7 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:プロパティ
-                if (mode == 5)
+                if (mode == MODE_PROPERTYPDF)
                 {
                     nRet = CheckProperty(args[3], args[4]);
                     if (nRet != 0)
@@ -535,7 +535,7 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:ガイド作成(複数)
-                if (mode == 6)
+                if (mode == MODE_MULTIGUIDEPDF)
                 {
                     // 設定ファイルのチェック
                     if (!File.Exists(args[3]))
@@ -545,7 +545,7 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:プロパティ(複数)
-                if (mode == 7)
+                if (mode == MODE_MULTIPROP)
                 {
                     // 入力チェック（プロパティファイルの存在チェック）
                     try
@@ -573,7 +573,7 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:フォント名を取得する
-                if (mode == 8)
+                if (mode == MODE_GETFONTNAME)
                 {
                     // 出力ファイルの書き込みチェック
                     try
@@ -597,7 +597,7 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:ページ取得
-                if (mode == 9)
+                if (mode == MODE_GETPAGECOUNT)
                 {
                     // PDFファイルの読み取りチェック
                     try
@@ -633,7 +633,7 @@ namespace SRPDFWorker
                 }
 
                 // 動作モード:パスワード削除
-                if (mode == 10)
+                if (mode == MODE_REMOVEPASS)
                 {
                     // 対象ファイルのチェック
                     try
