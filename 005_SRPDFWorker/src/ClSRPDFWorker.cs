@@ -1691,7 +1691,7 @@ namespace SRPDFWorker
                     if (pNumber == 0)
                     {
                         // しおりパネルを表示しない
-                        intval = ERR_CMN_GUIDE5;
+                        intval = PdfWriter.PageModeUseNone;
                     }
                     else if (pNumber == 1)
                     {
@@ -1981,7 +1981,7 @@ namespace SRPDFWorker
                                 if (pNumber == 0)
                                 {
                                     // しおりパネルを表示しない
-                                    intval = ERR_CMN_GUIDE5;
+                                    intval = PdfWriter.PageModeUseNone;
                                 }
                                 else if (pNumber == 1)
                                 {
@@ -2164,9 +2164,9 @@ namespace SRPDFWorker
         /// <summary>
         /// パスワード削除
         /// </summary>
-        /// <param name="sFileBox"></param>
+        /// <param name="sFileName"></param>
         /// <returns></returns>
-        private static bool RemovePass(string sFileBox)
+        private static bool RemovePass(string sFileName)
         {
 
             // PDFリーダ
@@ -2182,7 +2182,7 @@ namespace SRPDFWorker
                  String sTempPath = Path.GetTempFileName();
 
                  // PDFリーダ（ファイル指定）
-                 oPdfReader = new PdfReader(sFileBox, enc.GetBytes(l_sUserPassword));
+                 oPdfReader = new PdfReader(sFileName, enc.GetBytes(l_sUserPassword));
 
                  // 情報をPDFに追加
                  oPdfStamper = new PdfStamper(oPdfReader, new FileStream(sTempPath, FileMode.Create));
@@ -2196,7 +2196,7 @@ namespace SRPDFWorker
                 // 一時ファイルに出力された情報を元ファイルへコピーする.
                 if (File.Exists(sTempPath))
                 {
-                    File.Copy(sTempPath, sFileBox, true);
+                    File.Copy(sTempPath, sFileName, true);
                     File.Delete(sTempPath);
                 }
            }
