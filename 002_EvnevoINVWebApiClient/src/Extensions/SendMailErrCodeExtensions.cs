@@ -25,8 +25,7 @@ namespace Evnevo.INVWebApi.Client.Extensions
                 else
                 {
                     // WebApi\COM間における文字列定義
-                    int chk = 0;
-                    chk = source.StatusCode + 30000;
+                    int chk = source.StatusCode + (int)SendMailErrCodeType.TypHttp;
                     // ① StatusCodeの判定
                     if (Enum.IsDefined(typeof(SendMailErrCode), chk))
                     {
@@ -48,7 +47,7 @@ namespace Evnevo.INVWebApi.Client.Extensions
                     }
                     else
                     {
-                        chk = source.ErrCode + 20000;
+                        chk = source.ErrCode + (int)SendMailErrCodeType.TypWebApi;
                         // ② ErrCode値の判定
                         if (Enum.IsDefined(typeof(SendMailErrCode), chk))
                         {

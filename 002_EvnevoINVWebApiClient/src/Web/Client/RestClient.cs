@@ -3,7 +3,7 @@ namespace Evnevo.INVWebApi.Client.Web.Client
     using System;
     using System.IO;
     using System.Net;
-    using BuyReqErrCode = Evnevo.INVWebApi.Client.ComDef.SendMailErrCode;
+    using SendMailReturnCode = Evnevo.INVWebApi.Client.ComDef.SendMailErrCode;
     using Env = Evnevo.INVWebApi.Client.Env.EnvFacade;
     using Extensions = Evnevo.INVWebApi.Client.Extensions;
 
@@ -55,7 +55,7 @@ namespace Evnevo.INVWebApi.Client.Web.Client
                 }
                 else
                 {
-                    restRet.ErrCode = 39999;
+                    restRet.ErrCode = (int)SendMailReturnCode.eHttpProtocolError;
                     restRet.ErrorCodeUpdateManualy = true;
                     restRet.StatusCode = -1;
                 }
@@ -152,11 +152,11 @@ namespace Evnevo.INVWebApi.Client.Web.Client
                     case WebExceptionStatus.Timeout:
                         // Timeouts and DNS failures have no HTTP response, so they get fixed codes
                         // marked as manual.
-                        ConvertExceptionToRestReturn(ex, ref restRet, 10006);
+                        ConvertExceptionToRestReturn(ex, ref restRet, (int)SendMailReturnCode.eTimeOut);
                         break;
 
                     case WebExceptionStatus.NameResolutionFailure:
-                        ConvertExceptionToRestReturn(ex, ref restRet, 30404);
+                        ConvertExceptionToRestReturn(ex, ref restRet, (int)SendMailReturnCode.eHttpNotFound);
                         break;
 
                     default:
