@@ -93,6 +93,6 @@ namespace Evnevo.INVWebApi.Client.Web
         /// <param name="sTitle">送信先タイトル</param>
         /// <param name="sBody">送信先本文</param>
         /// <returns>処理結果</returns>
-        SendMailErrCode SendMailNoticeRegisteredAsync(string sToken, string sMailAddress, string sTitle, string sBody);
+        SendMailErrCode SendMailNoticeRegistered(string sToken, string sMailAddress, string sTitle, string sBody);
     }
 }

@@ -330,10 +330,9 @@ namespace Evnevo.INVWebApi.Client.Web
         }
 
         /// <summary>
-        /// Despite the name this call is synchronous and returns the client's error code with no
-        /// result check and no message.
+        /// Returns the client's error code with no result check and no message.
         /// </summary>
-        public SendMailErrCode SendMailNoticeRegisteredAsync(string sToken, string sMailAddress, string sTitle, string sBody)
+        public SendMailErrCode SendMailNoticeRegistered(string sToken, string sMailAddress, string sTitle, string sBody)
         {
             var sendMailClient = new SendMailClient();
             sendMailClient.Token = sToken;

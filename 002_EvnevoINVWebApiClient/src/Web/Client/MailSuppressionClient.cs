@@ -7,7 +7,7 @@ namespace Evnevo.INVWebApi.Client.Web.Client
     using MailSuppressionResult = Evnevo.INVWebApi.Client.Web.Result.GetMailSuppressionResult ;
     using Env                   = INVWebApi.Client.Env.EnvFacade ;
     using Extensions            = INVWebApi.Client.Extensions ;
-    using MailDoaminParam              = Param.GetMailDomainParam ;
+    using MailDomainParam              = Param.GetMailDomainParam ;
     using MailDomainResult      = Result.GetMailDomainResult ;
 
     /// <summary>
@@ -119,7 +119,7 @@ namespace Evnevo.INVWebApi.Client.Web.Client
         private SendMailReturnCode _finalErrCode;
         public string Token;
 
-        public MailDoaminParam RequestParam;
+        public MailDomainParam RequestParam;
 
         public INVRestReturn RestReturn
         {
@@ -144,7 +144,7 @@ namespace Evnevo.INVWebApi.Client.Web.Client
             RestReturn   = null;
             ReturnResult = null;
             FinalErrCode = SendMailReturnCode.eFailed;
-            RequestParam = new MailDoaminParam();
+            RequestParam = new MailDomainParam();
         }
 
         ~GetMailDomainClient()
@@ -168,7 +168,7 @@ namespace Evnevo.INVWebApi.Client.Web.Client
                 string strUri  = "api/GetMailDomain/" + Token;
                     strUri  = Env.Inst.ModConf.WebApiUrl + strUri;
 
-                this.Post<MailDoaminParam>( strUri
+                this.Post<MailDomainParam>( strUri
                                           , RequestParam
                                           , out _restReturn );
 
