@@ -134,11 +134,11 @@ namespace Evnevo.INVWebApi.Client
                     var domainStructList = new List<DomainStruct>();
                     foreach (var resDomain in resDomainList)
                     {
-                        var maiDoMain = new DomainStruct()
+                        var mailDomain = new DomainStruct()
                         {
                             Domain = resDomain.Domain,
                         };
-                        domainStructList.Add(maiDoMain);
+                        domainStructList.Add(mailDomain);
                     }
                     maiDomainList = domainStructList.ToArray();
                 }
@@ -174,18 +174,14 @@ namespace Evnevo.INVWebApi.Client
                 // throws and the method returns eExceptionOccurred with both outputs null.
                 var processJsonFile = JsonConvert.DeserializeObject<JObject>(File.ReadAllText(jsonPath, Encoding.GetEncoding("shift-jis")));
 
-                var basicInfo = new BasicInfoStruct() ;
                 foreach (var item in processJsonFile["BasicInfoList"])
                 {
-                    basicInfo = item.ToObject<BasicInfoStruct>();
-                    basicInfoListTmp.Add(basicInfo);
+                    basicInfoListTmp.Add(item.ToObject<BasicInfoStruct>());
                 }
 
-                var mailInfo = new MailInfoStruct();
                 foreach (var item in processJsonFile["MailInfoList"])
                 {
-                    mailInfo = item.ToObject<MailInfoStruct>();
-                    mailInfoListTmp.Add(mailInfo);
+                    mailInfoListTmp.Add(item.ToObject<MailInfoStruct>());
                 }
 
                 basicInfoList = basicInfoListTmp.ToArray();
@@ -233,8 +229,7 @@ namespace Evnevo.INVWebApi.Client
                         basicInfo.FileName = basicInfoItem.FileName;
 
                         var fileInfoOut = string.Empty;
-                        FileStream fs = null;
-                        using (fs = new FileStream(basicInfoItem.FileInfo, FileMode.Open, FileAccess.Read))
+                        using (var fs = new FileStream(basicInfoItem.FileInfo, FileMode.Open, FileAccess.Read))
                         {
                             var pageCnt = 1;
                             // This is the number of chunks, rounded up. For example, a 2500-byte
@@ -276,13 +271,13 @@ namespace Evnevo.INVWebApi.Client
                 var mailInfoLst = new List<MailInfoStr>();
                 if (mailInfoLstTmp != null)
                 {
-                    foreach (var mailInforItem in mailInfoLstTmp)
+                    foreach (var mailInfoItem in mailInfoLstTmp)
                     {
                         var mailInfo = new MailInfoStr { FormInfoList = new List<FormInfoStr>() };
 
-                        if (mailInforItem.FormInfoList != null)
+                        if (mailInfoItem.FormInfoList != null)
                         {
-                            foreach (var formInfoItem in mailInforItem.FormInfoList)
+                            foreach (var formInfoItem in mailInfoItem.FormInfoList)
                             {
                                 var formInfo = new FormInfoStr();
                                 formInfo.SeikyusyoGUID = formInfoItem.SeikyusyoGUID;
@@ -306,9 +301,9 @@ namespace Evnevo.INVWebApi.Client
                         }
 
                         mailInfo.SendInfoList = new List<SendInfoStr>();
-                        if (mailInforItem.SendInfoList != null)
+                        if (mailInfoItem.SendInfoList != null)
                         {
-                            foreach (var sendInfoItem in mailInforItem.SendInfoList)
+                            foreach (var sendInfoItem in mailInfoItem.SendInfoList)
                             {
                                 var sendInfo = new SendInfoStr();
                                 sendInfo.SendTiming = sendInfoItem.SendTiming;
@@ -550,12 +545,12 @@ namespace Evnevo.INVWebApi.Client
                         tasks.Add(Task.Run(() =>
                         {
                             var client = GetWebFacade();
-                            var errdownLoadFile = string.Empty;
+                            var errDownloadFile = string.Empty;
                             List<FilePDF> pdfLstBatch = null;
 
                             // Each task asks for its own batch and adds the files it gets to the
                             // shared list under the lock.
-                            var resCodePro = client.DownloadFile(sToken, ref downloadFileInfoBatch, ref pdfLstBatch, out errdownLoadFile);
+                            var resCodePro = client.DownloadFile(sToken, ref downloadFileInfoBatch, ref pdfLstBatch, out errDownloadFile);
                             lock (lockObj)
                             {
                                 if (pdfLstBatch != null)
@@ -572,11 +567,11 @@ namespace Evnevo.INVWebApi.Client
                                     //エラーメッセージ
                                     if (string.IsNullOrEmpty(sErrDownloadFile))
                                     {
-                                        sErrDownloadFile = string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errdownLoadFile, downloadFileInfoBatch.Count);
+                                        sErrDownloadFile = string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errDownloadFile, downloadFileInfoBatch.Count);
                                     }
                                     else
                                     {
-                                        sErrDownloadFile += Environment.NewLine + string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errdownLoadFile, downloadFileInfoBatch.Count);
+                                        sErrDownloadFile += Environment.NewLine + string.Format("エラー（{0}）：{1}（{2}メールを再送信失敗しました。）", resCodePro, errDownloadFile, downloadFileInfoBatch.Count);
                                     }
                                 }
                             }
@@ -761,7 +756,7 @@ namespace Evnevo.INVWebApi.Client
             {
                 // Only the code from the facade is passed on. Any exception is reported as
                 // eApiAuthError and its text is lost.
-                resCode = GetWebFacade().SendMailNoticeRegisteredAsync(sToken, sMailAddress, sTitle, sBody);
+                resCode = GetWebFacade().SendMailNoticeRegistered(sToken, sMailAddress, sTitle, sBody);
             }
             catch (Exception)
             {
