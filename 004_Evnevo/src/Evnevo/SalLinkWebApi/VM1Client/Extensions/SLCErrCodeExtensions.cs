@@ -48,9 +48,7 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Extensions
                     }
                 }
 
-                int statusCode = 0;
-
-                statusCode = source.StatusCode + 30000;
+                int statusCode = source.StatusCode + (int)SLCErrCodeTypeVM1.TypHttp;
 
                 if (Enum.IsDefined(typeof(SLCErrCodeVM1), statusCode) == true)
                 {
@@ -77,7 +75,7 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Extensions
                     }
                 }
 
-                statusCode = source.ErrCode + 20000;
+                statusCode = source.ErrCode + (int)SLCErrCodeTypeVM1.TypWebApi;
 
                 if (Enum.IsDefined(typeof(SLCErrCodeVM1), statusCode) == true)
                 {

@@ -3,6 +3,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using Newtonsoft.Json;
+using Quanevex.SalLinkWebApi.VM1Client.ComDef;
 using Evnevo.SalLinkWebApi.VM1Client.Env;
 using Evnevo.SalLinkWebApi.VM1Client.Extensions;
 using Evnevo.SalLinkWebApi.VM1Client.Web.Result;
@@ -38,7 +39,7 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Client {
                     restRet.StatusCode = (int) response.StatusCode;
                     response.Close();
                 } else {
-                    restRet.ErrCode = 39999;
+                    restRet.ErrCode = (int)SLCErrCodeVM1.eHttpProtocolError;
                     restRet.ErrorCodeUpdateManualy = true;
                     restRet.StatusCode = -1;
                 }
@@ -109,10 +110,10 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Client {
                         ConvertExceptionToRestReturn(ex, ref restRet);
                         break;
                     case WebExceptionStatus.Timeout:
-                        ConvertExceptionToRestReturn(ex, ref restRet, 10006);
+                        ConvertExceptionToRestReturn(ex, ref restRet, (int)SLCErrCodeVM1.eTimeOut);
                         break;
                     case WebExceptionStatus.NameResolutionFailure:
-                        ConvertExceptionToRestReturn(ex, ref restRet, 30404);
+                        ConvertExceptionToRestReturn(ex, ref restRet, (int)SLCErrCodeVM1.eHttpNotFound);
                         break;
                     default:
                         restRet = null;
