@@ -371,7 +371,7 @@ namespace Quanevex.SalLinkWebApi.VM1Client
                 IWebFacade webFacade = this.GetWebFacade();
 
                 // 取消対象グループNo
-                int retry = 0;
+                int uploadedCount = 0;
                 // groupNo_bak starts empty for the first record; each later record sends the group
                 // number returned by the previous upload, tying the records into one group.
                 string groupNo_bak = string.Empty, groupNo = string.Empty;
@@ -390,14 +390,14 @@ namespace Quanevex.SalLinkWebApi.VM1Client
                     //エラーがあったら、ここまでのアップロード状況をメッセージに付加して終了
                     if (rValue != SLCErrCodeVM1.sSucceeded)
                     {
-                        // retry counts records uploaded so far; for example, failing on the third
+                        // uploadedCount counts records uploaded so far; for example, failing on the third
                         // of five gives "2/5".
-                        errMsg = errMsg + Environment.NewLine + "【状態: " + retry + "/" + fileInfoList.Count + " ファイルが正常にアップロードされました。】";
+                        errMsg = errMsg + Environment.NewLine + "【状態: " + uploadedCount + "/" + fileInfoList.Count + " ファイルが正常にアップロードされました。】";
                         return rValue;
                     }
                     // Only a successful upload advances the count and hands its group number to
                     // the next request.
-                    retry++;
+                    uploadedCount++;
                     groupNo_bak = groupNo;
                 }// end foreach Fileinfolist 
                  //success.
@@ -468,12 +468,10 @@ namespace Quanevex.SalLinkWebApi.VM1Client
                 // A null jsonPath throws here and is reported as eExceptionOccurred.
                 foreach (JsonPathVM1Struct path in jsonPath)
                 {
-                    HanbaiDataInfoVM1Struct tmpInfoList = new HanbaiDataInfoVM1Struct();
                     //Jsonデータを取得
-                    foreach (JToken read in (IEnumerable<JToken>)JsonConvert.DeserializeObject<JObject>(File.ReadAllText(path.FileData, Encoding.GetEncoding("shift-jis")))["DataInfoList"] )
+                    foreach (JToken read in JsonConvert.DeserializeObject<JObject>(File.ReadAllText(path.FileData, Encoding.GetEncoding("shift-jis")))["DataInfoList"] )
                     {
-                        tmpInfoList = read.ToObject<HanbaiDataInfoVM1Struct>();
-                        outHanbaiInfoList.Add(tmpInfoList);
+                        outHanbaiInfoList.Add(read.ToObject<HanbaiDataInfoVM1Struct>());
                     }
                    
                 }
@@ -500,9 +498,9 @@ namespace Quanevex.SalLinkWebApi.VM1Client
         {
             // A new checker is made per call; nothing is cached, so each call tests the connection
             // again.
-            InternetConnectionChecker connectionChek = new InternetConnectionChecker();
+            InternetConnectionChecker connectionCheck = new InternetConnectionChecker();
 
-            return connectionChek.IsConnected();
+            return connectionCheck.IsConnected();
         }
 
         /// <summary>
