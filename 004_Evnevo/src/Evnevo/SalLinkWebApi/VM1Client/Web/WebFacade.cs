@@ -152,25 +152,25 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web
             try
             {
                 // SALへ販売仕入情報のアップロードを行うインスタンスを生成
-                HanbaiUploadDataInfoClient getInfo = new HanbaiUploadDataInfoClient();
+                HanbaiUploadDataInfoClient hanbaiUpload = new HanbaiUploadDataInfoClient();
 
                 // アカウント情報を渡す
-                getInfo.RequestParam.Token = authToken;
-                getInfo.RequestParam.UniKCd = UniKCd;
-                getInfo.RequestParam.DataInfoList = hanbaiInfoList;
+                hanbaiUpload.RequestParam.Token = authToken;
+                hanbaiUpload.RequestParam.UniKCd = UniKCd;
+                hanbaiUpload.RequestParam.DataInfoList = hanbaiInfoList;
                 // An empty GroupNo marks the first record of an upload; later ones carry the
                 // number from the previous response.
-                getInfo.RequestParam.GroupNo = groupNo_bak;
+                hanbaiUpload.RequestParam.GroupNo = groupNo_bak;
 
                 // RESTアクセス
-                getInfo.SendRequest();
-                rValue = getInfo.FinalErrCode;
+                hanbaiUpload.SendRequest();
+                rValue = hanbaiUpload.FinalErrCode;
 
-                if (getInfo.ReturnResult != null)
+                if (hanbaiUpload.ReturnResult != null)
                 {
-                    result = getInfo.ReturnResult.UniKCd;
+                    result = hanbaiUpload.ReturnResult.UniKCd;
                     // The returned group number is what the caller passes with the next record.
-                    groupNo = getInfo.ReturnResult.GroupNo;
+                    groupNo = hanbaiUpload.ReturnResult.GroupNo;
                 }
                 else if (rValue == SLCErrCodeVM1.sSucceeded)
                 {
@@ -179,11 +179,11 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web
                     rValue = SLCErrCodeVM1.eFailed;
                 }
 
-                if (getInfo.RestReturn != null)
+                if (hanbaiUpload.RestReturn != null)
                 {
-                    if (!string.IsNullOrEmpty(getInfo.RestReturn.ErrMessage))
+                    if (!string.IsNullOrEmpty(hanbaiUpload.RestReturn.ErrMessage))
                     {
-                        errMsg = getInfo.RestReturn.ErrMessage;
+                        errMsg = hanbaiUpload.RestReturn.ErrMessage;
                     }
                 }
             }

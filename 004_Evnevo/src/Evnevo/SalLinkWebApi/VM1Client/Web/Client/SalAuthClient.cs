@@ -56,8 +56,7 @@ namespace Evnevo.SalLinkWebApi.VM1Client.Web.Client
 
         public void SendRequest()
         {
-            // Unlike the other clients, ReturnResult is also cleared, so a failed call never
-            // leaves an old result behind.
+            // ReturnResult is also cleared, so a failed call never leaves an old result behind.
             this._restReturn = null;
             this._returnResult = null;
             this._finalErrCode = SLCErrCodeVM1.eFailed;
