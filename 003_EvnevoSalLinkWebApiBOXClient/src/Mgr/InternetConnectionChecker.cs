@@ -16,7 +16,7 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Mgr
         public InternetConnectionChecker()
         {
             // The COM object is created once, and each call to IsConnected queries it again.
-            _networkListManager = (INetworkListManager)new NetworkListManagerClass();
+            _networkListManager = new NetworkListManagerClass();
         }
         #endregion
     
