@@ -32,8 +32,7 @@ namespace Evnevo.SalLinkWebApi.BOXClient.Extensions
                     }
                 }
 
-                int nEvalValue = 0;
-                nEvalValue = source.StatusCode + 30000;
+                int nEvalValue = source.StatusCode + 30000;
 
                 if (Enum.IsDefined(typeof(SLCErrCode), nEvalValue))
                 {
